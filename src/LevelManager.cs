@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class LevelManager : MonoBehaviour {
+
+	public Transform[] position;
+
+	void Start () {
+		// Children must be ordered by level index; a missing child throws.
+		transform.GetChild (GameStateManager._instance ().getCurrentLevel ()).gameObject.SetActive (true);
+
+	}
+
+	//================================ if scene has multiple car position
+	public void SetPosition(GameObject _vehicals){
+		// Needs one start point per level, in the same order.
+		_vehicals.transform.position = position [GameStateManager._instance ().getCurrentLevel ()].position;
+		_vehicals.transform.rotation = position [GameStateManager._instance ().getCurrentLevel ()].rotation;
+	}
+}
