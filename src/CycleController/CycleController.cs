@@ -121,15 +121,15 @@ namespace CycleController {
                 {
                     _rigidbody.AddRelativeForce(new Vector3(0, 0, 3.00f),ForceMode.Acceleration);
                 }
-                Drive(1);
                 Brake(0);
+                Drive(1);
 
             }
             if (throttle > 0.0f)
             {
                 _Animator.SetBool("onIdle" , false);
-                Drive(throttle);
                 Brake(0);
+                Drive(throttle);
             }
 
             // Braking runs after drive, so holding brake overrides the Brake(0) calls above.
