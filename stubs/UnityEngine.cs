@@ -233,8 +233,9 @@ public static class PlayerLoop
         Time.time = (float)now;
         Input.NextFrame();
         var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
-        foreach (var b in live.Where(started.Add).ToList())
-            Call(b, "Start");
+        foreach (var b in live)
+            if (started.Add(b))
+                Call(b, "Start");
         Time.deltaTime = Time.fixedDeltaTime;
         foreach (var b in live.Where(IsLive))
             Call(b, "FixedUpdate");
