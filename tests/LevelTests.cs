@@ -100,9 +100,14 @@ public class LevelTests : SceneTest
     public void RocksDropAfterTheStartDelayAndAgainAfterTheCooldown()
     {
         GameObject rock = level.rocks.rock[1];
+        void AssertHeldAtItsPoint()
+        {
+            Assert.False(rock.activeSelf);
+            Near(level.rocks.rockPosi[1].position, rock.transform.position);
+            Assert.True(rock.GetComponent<Rigidbody>().isKinematic);
+        }
         PlayerLoop.Run(0.02f);
-        Near(level.rocks.rockPosi[1].position, rock.transform.position);
-        Assert.True(rock.GetComponent<Rigidbody>().isKinematic);
+        AssertHeldAtItsPoint();
         PlayerLoop.Run(2.9f);
         Assert.False(rock.activeSelf);
         PlayerLoop.Run(0.2f);
@@ -110,9 +115,7 @@ public class LevelTests : SceneTest
         Assert.False(rock.GetComponent<Rigidbody>().isKinematic);
         rock.transform.position = Vector3.zero;
         PlayerLoop.Run(2);
-        Assert.False(rock.activeSelf);
-        Near(level.rocks.rockPosi[1].position, rock.transform.position);
-        Assert.True(rock.GetComponent<Rigidbody>().isKinematic);
+        AssertHeldAtItsPoint();
         PlayerLoop.Run(2.8f);
         Assert.False(rock.activeSelf);
         PlayerLoop.Run(0.2f);
