@@ -13,7 +13,7 @@ public class Object
 {
     public string name { get; set; }
 
-    /// <summary>A copy of the object, its components and its children, placed under parent with its local pose.</summary>
+    /// <summary>A copy of the object and its components, placed under parent with its local pose.</summary>
     public static GameObject Instantiate(GameObject original, Transform parent)
     {
         var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
@@ -25,8 +25,6 @@ public class Object
         to.Attach(parent);
         foreach (var c in original.components.Where(c => c != from))
             copy.Add((Component)c.Clone());
-        foreach (var child in from.children.ToList())
-            Instantiate(child.gameObject, to);
         return copy;
     }
 
