@@ -31,10 +31,10 @@ public class BusSelection : MonoBehaviour
     void Start()
     {
         index = 0;
+        unlockBus();
         BusState(index);
         mainCamera.transform.position = postion[index].position;
         _UIAnimation = GetComponentInParent<UIAC>();
-        unlockBus();
     }
 
     void unlockBus()
@@ -130,8 +130,8 @@ public class BusSelection : MonoBehaviour
             // Saves by array index, while unlockBus matches on item.id. The ids must equal
             // positions for the unlock to show.
             BusData._BusInstent.unlockBus(index);
-            BusState(index);
             unlockBus();
+            BusState(index);
         }
         else
         {

@@ -8,6 +8,7 @@ public class Cycle : MonoBehaviour
     private Animator _animator;
     public Material[] _CycMat;
     public GameObject _body;
+    private bool isCrashed;
    
    
     void Start()
@@ -28,8 +29,9 @@ public class Cycle : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        if (collision.collider.gameObject.CompareTag("GameOver"))
+        if (collision.collider.gameObject.CompareTag("GameOver") && !isCrashed)
         {
+             isCrashed = true;
              StartCoroutine(waitFornAnimation());
         }
     }

@@ -73,4 +73,6 @@ public static class Mathf
 
     /// <summary>Below min gives min, else above max gives max; never throws when min &gt; max.</summary>
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+
+    public static float Abs(float f) => Math.Abs(f);
 }

@@ -80,10 +80,10 @@ public class RideTests : SceneTest
     [Fact]
     public void TouchSteersRightMinusLeftFromTheSpeedLerp()
     {
-        level.body.velocity = new Vector3(0, 0, 10);
+        level.body.velocity = new Vector3(0, 0, 5);   // 18 km/h of MaxSpeed 20
         level.right.OnPointerDown(null);
         PlayerLoop.Run(0.5f);
-        Assert.Equal(20, level.frontWheel.steerAngle, 0.001f);
+        Assert.Equal(12, level.frontWheel.steerAngle, 0.001f);
         Assert.True(level.animator.GetBool("rightTurn"));
         level.left.OnPointerDown(null);
         PlayerLoop.Run(0.5f);
@@ -106,12 +106,15 @@ public class RideTests : SceneTest
     }
 
     [Fact]
-    public void RollIsSetBackToZeroWithTheZRotationFrozen()
+    public void RollIsLimitedToTwentyDegreesAndFrozenWhenUpright()
     {
         level.body.constraints = RigidbodyConstraints.None;
-        level.player.transform.localEulerAngles = new Vector3(0, 90, 15);
+        level.player.transform.localEulerAngles = new Vector3(0, 90, 330);
         PlayerLoop.Run(0.02f);
-        Near(new Vector3(0, 90, 0), level.player.transform.localEulerAngles);
+        Near(new Vector3(0, 90, 340), level.player.transform.localEulerAngles);
+        Assert.Equal(RigidbodyConstraints.None, level.body.constraints);
+        level.player.transform.localEulerAngles = new Vector3(0, 90, 0);
+        PlayerLoop.Run(0.02f);
         Assert.Equal(RigidbodyConstraints.FreezeRotationZ, level.body.constraints);
     }
 

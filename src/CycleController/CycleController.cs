@@ -138,16 +138,17 @@ namespace CycleController {
 
             {
                 // Wheel speed in km/h with radius in metres: rpm 100 and radius 0.35 give
-                // 2π·100·0.35·60/1000 ≈ 13.2. Brake torque grows with speed and is zero when the
-                // wheel is still.
+                // 2π·100·0.35·60/1000 ≈ 13.2. Brake torque grows with speed either way and is zero
+                // when the wheel is still.
                 float currentSpeed = (2 * Mathf.PI * wheels[0].backWheelCollider.rpm * wheels[0].backWheelCollider.radius * 60) / 1000;
-                Brake(_cycleSetting.brake*currentSpeed);
+                Brake(_cycleSetting.brake*Mathf.Abs(currentSpeed));
             }
                 
 
-            // Lerp clamps the factor to 0–1. With MaxSpeed 20 and velocity 10, a min angle of 30
-            // and a max of 10 give 20 degrees; above MaxSpeed the max angle holds.
-            float normalizerFactor = _rigidbody.velocity.magnitude/_cycleSetting.MaxSpeed;
+            // Velocity in km/h, as MaxSpeed. Lerp clamps the factor to 0–1. With MaxSpeed 36 and
+            // velocity 5 m/s, a min angle of 30 and a max of 10 give 20 degrees; above MaxSpeed the
+            // max angle holds.
+            float normalizerFactor = _rigidbody.velocity.magnitude*3.6f/_cycleSetting.MaxSpeed;
             
             float FinalAngel = Mathf.Lerp(_cycleSetting.minSpeedSteerAngel, _cycleSetting.maxSpeedSteerAngel, normalizerFactor);
             
@@ -308,12 +309,12 @@ namespace CycleController {
             
 
 
-            float p = rot.z;
+            float p = rot.z > 180 ? rot.z - 360 : rot.z;
             float n = Mathf.Clamp(p,0, 20);
             float t = Mathf.Clamp(p,-20,0);
-            float m = Mathf.Clamp(p , n , t);
+            float m = Mathf.Clamp(p , t , n);
 
-            // Pitch and yaw are kept; only the roll angle is rewritten.
+            // Pitch and yaw are kept; only the roll angle is limited to ±20 degrees.
             transform.localEulerAngles = new Vector3(x,y,m);
 
             if (transform.localEulerAngles.z == 0)
