@@ -2,7 +2,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 3 to 7, 9 and 11: the level's objects in scene 1, each test starting it.</summary>
+/// <summary>The level's objects in scene 1: crashes, finish line, boost pad, rocks, rider skin and start point.</summary>
 public class LevelTests : SceneTest
 {
     private readonly Level level;

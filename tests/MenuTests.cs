@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 8, 10, 13 and 14: the menu scene.</summary>
+/// <summary>The menu scene: bike selection, main menu, title animation and boost button pulse.</summary>
 public class MenuTests : SceneTest
 {
     private readonly Menu menu;

@@ -2,7 +2,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1 and 2: the rider's controller and its touch buttons, started in the level scene.</summary>
+/// <summary>The rider's controller and its touch buttons, started in the level scene.</summary>
 public class RideTests : SceneTest
 {
     private readonly Level level;
