@@ -156,7 +156,7 @@ namespace CycleController {
             if (isMobile)
             {
                 // Right minus left, so holding both cancels to straight.
-                float input = rightTrunPaddel.input + -leftTrunPaddel.input;
+                float input = rightTrunPaddel.input - leftTrunPaddel.input;
                 FinalAngel = FinalAngel * input;
                 Steer(FinalAngel);
             }
@@ -248,8 +248,8 @@ namespace CycleController {
                 wheel.backWheelCollider.motorTorque =  _cycleSetting.PadelPower * speed;
               
                 
-                ViualsWheels(wheel.frontWheelCollider, wheel.frontWheelTransforms);
-                ViualsWheels(wheel.backWheelCollider, wheel.backWheelTransforms);
+                UpdateWheelVisual(wheel.frontWheelCollider, wheel.frontWheelTransforms);
+                UpdateWheelVisual(wheel.backWheelCollider, wheel.backWheelTransforms);
             }
         }
         
@@ -257,12 +257,12 @@ namespace CycleController {
         /// <summary>
         /// Only rotation is copied; wheel meshes keep their own position.
         /// </summary>
-        private void ViualsWheels(WheelCollider _Collider , Transform wheels)
+        private void UpdateWheelVisual(WheelCollider _Collider , Transform wheel)
         {
             Vector3 position;
             Quaternion rot;
             _Collider.GetWorldPose(out position , out rot);
-            wheels.transform.rotation = rot;
+            wheel.rotation = rot;
 
         }
 
@@ -300,22 +300,18 @@ namespace CycleController {
         private void BalancingCycle()
         {
             
-            float x = transform.localEulerAngles.x;
-            float y = transform.localEulerAngles.y;
-            
-            
             Vector3 rot = transform.localEulerAngles;
             
             
 
 
-            float p = rot.z > 180 ? rot.z - 360 : rot.z;
-            float n = Mathf.Clamp(p,0, 20);
-            float t = Mathf.Clamp(p,-20,0);
-            float m = Mathf.Clamp(p , t , n);
+            float roll = rot.z > 180 ? rot.z - 360 : rot.z;
+            float upper = Mathf.Clamp(roll,0, 20);
+            float lower = Mathf.Clamp(roll,-20,0);
+            float limitedRoll = Mathf.Clamp(roll , lower , upper);
 
             // Pitch and yaw are kept; only the roll angle is limited to ±20 degrees.
-            transform.localEulerAngles = new Vector3(x,y,m);
+            transform.localEulerAngles = new Vector3(rot.x,rot.y,limitedRoll);
 
             if (transform.localEulerAngles.z == 0)
             {
