@@ -47,7 +47,7 @@ public class FinishLine : MonoBehaviour
         // Gives the win animation 2.5 seconds before the rider is made kinematic and GameWin
         // fires.
         yield return new WaitForSeconds(2.5f);
-        other.gameObject.GetComponent<CycleController.CycleController>().setKinamaticTrue();
+        other.gameObject.GetComponent<CycleController.CycleController>().setKinematicTrue();
         GameEvents.callEvent(GameState.GameWin,this);
         
     }

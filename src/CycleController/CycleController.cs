@@ -339,7 +339,7 @@ namespace CycleController {
             _audioSource.pitch = 0;
         }
 
-        public void setKinamaticTrue()
+        public void setKinematicTrue()
         {
             // A kinematic body no longer responds to forces, so drive and boost pushes stop moving
             // it.
