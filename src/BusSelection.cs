@@ -107,7 +107,7 @@ public class BusSelection : MonoBehaviour
         // Cycle.Start reads this saved index to pick the rider's material.
         GameStateManager._instance().setMaterialIndex(index);
         // Relies on the panel being the third child of the root object.
-        _UIAnimation.PlayPnlAnimation(transform.root.transform.GetChild(2).gameObject, true);
+        _UIAnimation.PlayPnlAnimation(transform.root.GetChild(2).gameObject, true);
 
         // Any failure while removing the native ad is ignored, so the selection still completes.
         try

@@ -31,9 +31,9 @@ public class FinishLine : MonoBehaviour
             Cycle _player = other.gameObject.GetComponent<Cycle>();
             // The camera now orbits the finish line instead of the rider, with a wider distance
             // and height.
-            _player.camera.playerCar = gameObject.transform;
-            _player.camera.gameObject.transform.position = _cameraPos.position;
-            _player.camera.gameObject.transform.LookAt(lookme);
+            _player.camera.playerCar = transform;
+            _player.camera.transform.position = _cameraPos.position;
+            _player.camera.transform.LookAt(lookme);
             _player.camera.distance = 10;
             _player.camera.height = 5;
             

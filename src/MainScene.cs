@@ -86,7 +86,7 @@ public class MainScene : Buttons {
 	void UnlockLevel(){
 		int _completeLevel = GameStateManager._instance ().getCompleteLevel ();
 		for (int i = 0; i < _completeLevel; i++) {
-			LevelSelectionPnl.transform.GetChild (0).transform.GetChild (8 + i).gameObject.SetActive (false);
+			LevelSelectionPnl.transform.GetChild (0).GetChild (8 + i).gameObject.SetActive (false);
 		}
 	}
 }

@@ -22,9 +22,9 @@ public class RockController : MonoBehaviour {
 	void setPosition(){
 		// rockPosi needs at least as many entries as rock.
 		for (int i = 0; i < rock.Length; i++) {
-			rock [i].transform.position = rockPosi [i].transform.position;
+			rock [i].transform.position = rockPosi [i].position;
 			// Kinematic holds each rock in place until the drop releases it.
-			rock [i].gameObject.GetComponent<Rigidbody> ().isKinematic = true;
+			rock [i].GetComponent<Rigidbody> ().isKinematic = true;
 		}
 	}
 
@@ -33,13 +33,13 @@ public class RockController : MonoBehaviour {
 			// The start delay repeats before every drop, not just the first.
 			yield return StartTime;
 			for (int i = 0; i < rock.Length; i++) {
-				rock [i].gameObject.SetActive (true);
-				rock [i].gameObject.GetComponent<Rigidbody> ().isKinematic = false;
+				rock [i].SetActive (true);
+				rock [i].GetComponent<Rigidbody> ().isKinematic = false;
 			}
 
 			yield return waitTime;
 			for (int i = 0; i < rock.Length; i++) {
-				rock [i].gameObject.SetActive (false);
+				rock [i].SetActive (false);
 			}
 			setPosition ();
 		}

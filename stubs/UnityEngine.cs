@@ -37,7 +37,6 @@ public class GameObject : Object
     public string tag = "Untagged";
     public bool activeSelf { get; private set; } = true;
     public Transform transform { get; private set; }
-    public GameObject gameObject => this;
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
     public GameObject(string name)
