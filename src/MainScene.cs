@@ -40,7 +40,7 @@ public class MainScene : Buttons {
 		try {
 			AdsManager.Instance.ShownativeaddsmallTopCentre ();
 		} catch (System.Exception e) {
-			Debug.Log ("AdsManager.Instance.ShownativeaddsmallTopCentre();===> " + e.Message.ToString ());
+			Debug.Log ("AdsManager.Instance.ShownativeaddsmallTopCentre();===> " + e.Message);
 		}
 		#endif
 	}
@@ -52,7 +52,7 @@ public class MainScene : Buttons {
 		try {
 			AdsManager.Instance.ShowInterstitial ();
 		} catch (System.Exception e) {
-			Debug.Log(e.Message.ToString());
+			Debug.Log(e.Message);
 		}
 		#endif
 		gameObject.SetActive (false);
