@@ -32,7 +32,7 @@ public class MainTest : MonoBehaviour {
 		pImage.DOFade (0, 1);
 		pImage.transform.DOScale (10, 1);
 	}
-	private void ShakeScale(Image pImage){
+	private void ShakePosition(Image pImage){
 		pImage.transform.DOShakePosition (1, 10);
 	}
 
@@ -48,22 +48,22 @@ public class MainTest : MonoBehaviour {
 		yield return new WaitForSeconds (2);
 		ScaleIn (txt1);
 		yield return new WaitForSeconds (1);
-		ShakeScale (titleBG);
+		ShakePosition (titleBG);
 		yield return new WaitForSeconds (1);
 		ScaleIn (txt2);
 		yield return new WaitForSeconds (1);
-		ShakeScale (titleBG);
+		ShakePosition (titleBG);
 
 		yield return new WaitForSeconds (1);
 		UIRotation (true);
 
-		StartCoroutine (ReverceAnimation());
+		StartCoroutine (ReverseAnimation());
 	}
 
 	/// <summary>
 	/// Continuing: txt1 out at 8s, txt2 at 9s, spin stops and background leaves at 10s.
 	/// </summary>
-	IEnumerator ReverceAnimation(){
+	IEnumerator ReverseAnimation(){
 		yield return new WaitForSeconds (2);
 		ScaleOut (txt1);
 		yield return new WaitForSeconds (1);
