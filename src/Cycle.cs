@@ -32,14 +32,14 @@ public class Cycle : MonoBehaviour
         if (collision.collider.gameObject.CompareTag("GameOver") && !isCrashed)
         {
              isCrashed = true;
-             StartCoroutine(waitFornAnimation());
+             StartCoroutine(waitForAnimation());
         }
     }
 
     /// <summary>
     /// Plays the crash first, then raises GameOver 2 scaled seconds later.
     /// </summary>
-    IEnumerator waitFornAnimation()
+    IEnumerator waitForAnimation()
     {
         GetComponent<CycleController.CycleController>().playCrashAnimation();
         yield return new WaitForSeconds(2);
