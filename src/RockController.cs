@@ -8,14 +8,14 @@ public class RockController : MonoBehaviour {
 	public float cooldownTime,startTime;
 
 	WaitForSeconds waitTime;
-	WaitForSeconds StartTime;
+	WaitForSeconds startWait;
 
 	// Use this for initialization
 	void Start () {
 		waitTime = new WaitForSeconds (cooldownTime);
 		setPosition ();
 
-		StartTime = new WaitForSeconds (startTime);
+		startWait = new WaitForSeconds (startTime);
 		StartCoroutine (StartFallingRock ());
 	}
 
@@ -31,7 +31,7 @@ public class RockController : MonoBehaviour {
 	IEnumerator StartFallingRock(){
 		while (true) {
 			// The start delay repeats before every drop, not just the first.
-			yield return StartTime;
+			yield return startWait;
 			for (int i = 0; i < rock.Length; i++) {
 				rock [i].SetActive (true);
 				rock [i].GetComponent<Rigidbody> ().isKinematic = false;
