@@ -11,9 +11,9 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	//================================ if scene has multiple car position
-	public void SetPosition(GameObject _vehicals){
+	public void SetPosition(GameObject _vehicle){
 		// Needs one start point per level, in the same order.
-		_vehicals.transform.position = position [GameStateManager._instance ().getCurrentLevel ()].position;
-		_vehicals.transform.rotation = position [GameStateManager._instance ().getCurrentLevel ()].rotation;
+		_vehicle.transform.position = position [GameStateManager._instance ().getCurrentLevel ()].position;
+		_vehicle.transform.rotation = position [GameStateManager._instance ().getCurrentLevel ()].rotation;
 	}
 }
