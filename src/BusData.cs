@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BusData
 {
-    public static readonly BusData _BusInstent = new BusData();
+    public static readonly BusData _BusInstance = new BusData();
 
     private const string unlockedBus = "bus";
 

@@ -40,7 +40,7 @@ public class BusSelection : MonoBehaviour
     void unlockBus()
     {
         // Only ever sets isUnlock to true. An unlock saved earlier is never reverted here.
-        List<int> list = BusData._BusInstent.getUnlockBus();
+        List<int> list = BusData._BusInstance.getUnlockBus();
         foreach (var item in _busDetail)
         {
             if (list.Contains(item.id))
@@ -129,7 +129,7 @@ public class BusSelection : MonoBehaviour
             Debug.Log("Bus Unlock ==> "+ index);
             // Saves by array index, while unlockBus matches on item.id. The ids must equal
             // positions for the unlock to show.
-            BusData._BusInstent.unlockBus(index);
+            BusData._BusInstance.unlockBus(index);
             unlockBus();
             BusState(index);
         }

@@ -33,7 +33,7 @@ public class MenuTests : SceneTest
 
         menu.busSelection.ShowVidoeAds();
         Assert.True(menu.adPnl.activeSelf);
-        Assert.Empty(BusData._BusInstent.getUnlockBus());
+        Assert.Empty(BusData._BusInstance.getUnlockBus());
         menu.busSelection.btnOK();
         Assert.False(menu.adPnl.activeSelf);
 
@@ -65,7 +65,7 @@ public class MenuTests : SceneTest
         AdsManager.Instance.grantReward = true;
         menu.busSelection.ShowVidoeAds();
         PlayerLoop.Run(0.02f);
-        Assert.Equal(new[] { 1 }, BusData._BusInstent.getUnlockBus());
+        Assert.Equal(new[] { 1 }, BusData._BusInstance.getUnlockBus());
         AssertShows(menu, true);
 
         PlayerLoop.Reset();
