@@ -10,11 +10,11 @@ public class GameStateManager
     /// <summary>
     /// These strings are the stored PlayerPrefs keys, so renaming one loses saved values.
     /// </summary>
-    private const string levelCompete = "complete";
+    private const string levelComplete = "complete";
     private const string levelNumber = "levelNumber";
-    private const string currnetLevel = "cLevel";
+    private const string currentLevelKey = "cLevel";
     private const string soundState = "sound";
-    private const string MateriailIndex = "M";
+    private const string materialIndex = "M";
     private const string isRated = "r";
     
 
@@ -54,12 +54,12 @@ public class GameStateManager
     
     public void setMaterialIndex(int i)
     {
-        PlayerPrefs.SetInt(MateriailIndex,i);
+        PlayerPrefs.SetInt(materialIndex,i);
     }
 
     public int getMaterialIndex()
     {
-        return PlayerPrefs.GetInt(MateriailIndex);
+        return PlayerPrefs.GetInt(materialIndex);
     }
 
     public void LevelCompleted(int levelNumber)
@@ -68,7 +68,7 @@ public class GameStateManager
         // ignored.
         if (levelNumber >= getCompleteLevel())
         {
-            PlayerPrefs.SetInt(levelCompete,levelNumber);
+            PlayerPrefs.SetInt(levelComplete,levelNumber);
         }
         else
         {
@@ -78,17 +78,17 @@ public class GameStateManager
 
     public int getCompleteLevel()
     {
-        return PlayerPrefs.GetInt(levelCompete);
+        return PlayerPrefs.GetInt(levelComplete);
     }
 
     public void currentLevel(int level)
     {
-        PlayerPrefs.SetInt(currnetLevel,level);
+        PlayerPrefs.SetInt(currentLevelKey,level);
     }
 
     public int getCurrentLevel()
     {
-        return PlayerPrefs.GetInt(currnetLevel);
+        return PlayerPrefs.GetInt(currentLevelKey);
     }
 
     public void setSoundState(int state)
