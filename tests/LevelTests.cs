@@ -17,7 +17,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void BarrelCrashEndsTheGameTwoScaledSecondsLater()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         HitBarrel(level.capsule);
         Assert.Equal(new Vector3(0, 0, 1000), barrelBody.velocity);
         Assert.False(level.capsule.enabled);
@@ -33,7 +33,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void ASecondBarrelHitDoesNothingMore()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         HitBarrel(level.capsule);
         HitBarrel(level.capsule);
         PlayerLoop.Run(10);
@@ -44,7 +44,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void ObstacleCrashEndsTheGameTwoSecondsLater()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         level.player.SendMessage("OnCollisionEnter", new Collision(level.obstacle, level.obstacle.transform.position));
         Assert.True(level.animator.GetBool("crash"));
         PlayerLoop.Run(1.9f);
@@ -56,7 +56,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void BoostPadRaisesAnimateForThePlayer()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         level.boostPad.gameObject.SendMessage("OnTriggerEnter", level.capsule);
         Assert.Equal(new[] { GameState.Animate }, events);
     }
@@ -64,7 +64,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void OtherTagsNeitherCrashNorBoost()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         HitBarrel(level.obstacle);
         level.boostPad.gameObject.SendMessage("OnTriggerEnter", level.obstacle);
         level.player.SendMessage("OnCollisionEnter", new Collision(level.barrel.GetComponent<Collider>(), Vector3.zero));
@@ -77,7 +77,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void FinishLineCelebratesThenWinsAfterTwoAndAHalfSeconds()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         level.body.velocity = new Vector3(0, 0, 8);
         level.finish.gameObject.SendMessage("OnTriggerEnter", level.capsule);
         Assert.Equal("Firework(Clone)", level.finish._spawnPoint.GetChild(0).gameObject.name);
@@ -106,7 +106,7 @@ public class LevelTests : SceneTest
             Near(level.rocks.rockPosi[1].position, rock.transform.position);
             Assert.True(rock.GetComponent<Rigidbody>().isKinematic);
         }
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         AssertHeldAtItsPoint();
         PlayerLoop.Run(2.9f);
         Assert.False(rock.activeSelf);
@@ -126,7 +126,7 @@ public class LevelTests : SceneTest
     public void RiderWearsTheSavedSkin()
     {
         GameStateManager._instance().setMaterialIndex(2);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Assert.Same(level.skins[2], level.rider.material);
         Assert.Equal(5, level.camera.distance);
         Assert.Equal(3, level.camera.height);
@@ -136,7 +136,7 @@ public class LevelTests : SceneTest
     public void LoadsTheCurrentLevelAndPutsTheRiderAtItsStart()
     {
         GameStateManager._instance().currentLevel(3);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Transform levels = level.levelManager.transform;
         for (int i = 0; i < levels.childCount; i++)
             Assert.Equal(i == 3, levels.GetChild(i).gameObject.activeSelf);

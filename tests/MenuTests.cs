@@ -22,12 +22,12 @@ public class MenuTests : SceneTest
     [Fact]
     public void BikeSelectionShowsLocksOffersTheAdAndSelectsTheRidersSkin()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         AssertShows(menu, true);
         Near(menu.bikePositions[0].position, menu.camera.transform.position);
 
         menu.busSelection.BtnRight();
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         AssertShows(menu, false);
         Near(Vector3.Lerp(menu.bikePositions[0].position, menu.bikePositions[1].position, .03f), menu.camera.transform.position);
 
@@ -41,14 +41,14 @@ public class MenuTests : SceneTest
         Assert.True(menu.levelPnl.activeSelf);
         PlayerLoop.Reset();
         Level level = Scenes.BuildLevel();
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Assert.Same(level.skins[1], level.rider.material);
     }
 
     [Fact]
     public void BrowsingWrapsAtBothEnds()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         menu.busSelection.BtnLeft();
         PlayerLoop.Run(8);
         Near(menu.bikePositions[2].position, menu.camera.transform.position);
@@ -60,19 +60,19 @@ public class MenuTests : SceneTest
     [Fact]
     public void AGrantedUnlockShowsOkAndOutlastsANewBikeSelection()
     {
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         menu.busSelection.BtnRight();
         AdsManager.Instance.grantReward = true;
         menu.busSelection.ShowVidoeAds();
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Assert.Equal(new[] { 1 }, BusData._BusInstance.getUnlockBus());
         AssertShows(menu, true);
 
         PlayerLoop.Reset();
         Menu again = Scenes.BuildMenu();
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         again.busSelection.BtnRight();
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         AssertShows(again, true);
     }
 
@@ -80,7 +80,7 @@ public class MenuTests : SceneTest
     public void MainMenuUnlocksLevelsSwitchesPanelsAndPlays()
     {
         GameStateManager._instance().LevelCompleted(2);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Transform locks = menu.levelPnl.transform.GetChild(0);
         Assert.False(locks.GetChild(8).gameObject.activeSelf);
         Assert.False(locks.GetChild(9).gameObject.activeSelf);
@@ -105,7 +105,7 @@ public class MenuTests : SceneTest
         bool quit = false;
         Action onQuit = () => quit = true;
         Application.quitting += onQuit;
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Input.PressKey(KeyCode.Escape);
         PlayerLoop.Run(0.1f);
         Assert.True(RateUsManager.RateUsIsVisible());
@@ -115,7 +115,7 @@ public class MenuTests : SceneTest
         menu.mainScene.rateUs("https://rate.example/app");
         Assert.Equal("https://rate.example/app", Application.openedURL);
         Input.PressKey(KeyCode.Escape);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Application.quitting -= onQuit;
         Assert.True(quit);
         Assert.False(RateUsManager.RateUsIsVisible());

@@ -10,7 +10,7 @@ public class RideTests : SceneTest
     public RideTests()
     {
         level = Scenes.BuildLevel();
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
     }
 
     [Fact]
@@ -96,11 +96,11 @@ public class RideTests : SceneTest
     {
         level.controller.isMobile = false;
         Input.SetAxis("Horizontal", -0.5f);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Assert.Equal(-15, level.frontWheel.steerAngle);
         Assert.True(level.animator.GetBool("leftTurn"));
         Input.SetAxis("Horizontal", 0.01f);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Assert.Equal(0.3f, level.frontWheel.steerAngle, 0.001f);
         Assert.False(level.animator.GetBool("leftTurn") || level.animator.GetBool("rightTurn"));
     }
@@ -110,11 +110,11 @@ public class RideTests : SceneTest
     {
         level.body.constraints = RigidbodyConstraints.None;
         level.player.transform.localEulerAngles = new Vector3(0, 90, 330);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Near(new Vector3(0, 90, 340), level.player.transform.localEulerAngles);
         Assert.Equal(RigidbodyConstraints.None, level.body.constraints);
         level.player.transform.localEulerAngles = new Vector3(0, 90, 0);
-        PlayerLoop.Run(0.02f);
+        PlayerLoop.Run(PlayerLoop.frameTime);
         Assert.Equal(RigidbodyConstraints.FreezeRotationZ, level.body.constraints);
     }
 
