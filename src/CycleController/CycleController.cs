@@ -306,9 +306,7 @@ namespace CycleController {
 
 
             float roll = rot.z > 180 ? rot.z - 360 : rot.z;
-            float upper = Mathf.Clamp(roll,0, 20);
-            float lower = Mathf.Clamp(roll,-20,0);
-            float limitedRoll = Mathf.Clamp(roll , lower , upper);
+            float limitedRoll = Mathf.Clamp(roll, -20, 20);
 
             // Pitch and yaw are kept; only the roll angle is limited to ±20 degrees.
             transform.localEulerAngles = new Vector3(rot.x,rot.y,limitedRoll);
